@@ -87,7 +87,7 @@ public partial class RMScript : RandomMap
          if (j == 5) { tItem = "gold";  tNeed = "wood"; }
          // Looked up inside the loop, but it depends only on nPlayer, so all five triggers check
          // the same market type.
-         string tEconValue     = UtilsCH_GetPlayerCivUnitBySuffix(nPlayer, "Bldg_Market");
+         string tMarketName = UtilsCH_GetPlayerCivUnitBySuffix(nPlayer, "Bldg_Market");
          string tEventName = "UtilsEC_P"+nPlayer+"_START_"+tItem+"_TO_"+tNeed;
 
          // The name holds the player and the trade pair, so each of the five triggers is unique
@@ -100,7 +100,7 @@ public partial class RMScript : RandomMap
          TriggerCondition_Timer(nBaseInterval + (j*7f));
 
          // The trade only fires while the player still owns at least one market building.
-         TriggerCondition_PlayerUnitCount(nPlayer, tEconValue, ">", 0);
+         TriggerCondition_PlayerUnitCount(nPlayer, tMarketName, ">", 0);
          TriggerCondition_PlayerResourceCount(nPlayer, tItem, ">",  nCheckSurplusAmt);
          TriggerCondition_PlayerResourceCount(nPlayer, tNeed, "<",  nCheckNeedAmt);
          // nSurplusDelta is zero or negative (checked above), so this grant takes the surplus
