@@ -203,22 +203,22 @@ public partial class RMScript : RandomMap
       Constraint fishAvoidShoreConstraint = new TerrainDistanceConstraint("fish Avoid Shore", "Land", true, 0.01f);
       
       //// Rivers.
-       float riverFractionStart = 0.03f;
-       float riverFractionEnd = 0.0f;
-       float riverFractionRange = 0.03f;
-       float riverFractionMin = 1.0f;
-       float riverFractionMax = 0.97f;
-       float river2FractionMin = 0.0f;
-       float river2FractionMax = 0.97f;
-       float river2FractionEnd = 1.0f;
-       List<InfluenceSegment> riverInfluenceSegmentsList = new List<InfluenceSegment>();
-       riverInfluenceSegmentsList.Add(new InfluenceSegment(riverFractionStart, riverFractionEnd, riverFractionRange, riverFractionMin));
-       List<InfluenceSegment> riverInfluenceSegmentsList2 = new List<InfluenceSegment>();
-       riverInfluenceSegmentsList2.Add(new InfluenceSegment(riverFractionMax, river2FractionMin, river2FractionMax, river2FractionEnd));
-       // The first segment runs from z 0.03 up to 1.0. The second runs from 0.97 down toward 0. So
-       // the two rivers sit along opposite edges of the map.
-       createRiver(null, "Bottom River", 0.09f, 0.09f, waterType, 3.0f, 0.75f, 25, 0.03f, 0.5f, riverInfluenceSegmentsList, null, 2.65f);
-       createRiver(null, "Top River", 0.09f, 0.09f, waterType, 3.0f, 0.75f, 25, 0.97f, 0.5f, riverInfluenceSegmentsList2, null, 2.65f);
+      float riverStartX = 0.03f;
+      float riverStartZ = 0.0f;
+      float riverEndX = 0.03f;
+      float riverEndZ = 1.0f;
+      float river2StartX = 0.97f;
+      float river2StartZ = 0.0f;
+      float river2EndX = 0.97f;
+      float river2EndZ = 1.0f;
+      List<InfluenceSegment> riverInfluenceSegmentsList = new List<InfluenceSegment>();
+      riverInfluenceSegmentsList.Add(new InfluenceSegment(riverStartX, riverStartZ, riverEndX, riverEndZ));
+      List<InfluenceSegment> riverInfluenceSegmentsList2 = new List<InfluenceSegment>();
+      riverInfluenceSegmentsList2.Add(new InfluenceSegment(river2StartX, river2StartZ, river2EndX, river2EndZ));
+      // Both segments run the whole map in z, the first at x 0.03 and the second at x 0.97, so
+      // the two rivers sit along opposite edges of the map.
+      createRiver(null, "Bottom River", 0.09f, 0.09f, waterType, 3.0f, 0.75f, 25, 0.03f, 0.5f, riverInfluenceSegmentsList, null, 2.65f);
+      createRiver(null, "Top River", 0.09f, 0.09f, waterType, 3.0f, 0.75f, 25, 0.97f, 0.5f, riverInfluenceSegmentsList2, null, 2.65f);
 
       // Deer Herds
       Constraint deerAvoidPlayerConstraint = new ClassDistanceConstraint("deer avoid player", mClassPlayer, 30);
