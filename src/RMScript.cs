@@ -360,66 +360,66 @@ public partial class RMScript : RandomMap
       RandomMap.SetStatusText("", 0.6f);
 
       
-      //Huntables.
-      int huntableAreaCount = mapSizeArray[settingMapSize] / (18 - settingMapSize);
-      int huntableAttempts = 0;
-      int huntableIndex = 0;
-      int huntableSpawner = 0;
-      float xLocHunt, zLocHunt;
+      //Forests.
+      int forestAreaCount = mapSizeArray[settingMapSize] / (18 - settingMapSize);
+      int failedAttempts = 0;
+      int forestIndex = 0;
+      int forestSpawner = 0;
+      float xLocForest, zLocForest;
       float forestCoherency = 1.0f;
       
       //Top
 
-      while (huntableIndex < huntableAreaCount/2)
+      while (forestIndex < forestAreaCount/2)
       {
 
          // z is drawn from 1-x up to 1, so the point lies above the x+z=1 diagonal. The bottom
          // loop uses the lower triangle.
-         xLocHunt = RandFloat(0.0f,1.0f);
-         zLocHunt = RandFloat(1.0f-xLocHunt,1.0f);
+         xLocForest = RandFloat(0.0f,1.0f);
+         zLocForest = RandFloat(1.0f-xLocForest,1.0f);
 
-        if (huntableAttempts < 100)
+        if (failedAttempts < 100)
         {
          // Each forest's area grows by 20 tiles per size step: 125 to 250 on small, 185 to 310 on
          // huge.
-         if (createSingleForest(forestConstraints4, "Forest top " + huntableSpawner, AreaTilesToFraction(125+(20*settingMapSize)), AreaTilesToFraction(250+(20*settingMapSize)), forestType, forestCoherency, 0.0f, 0.0f, 2, 4, 5.0f, 20.0f, 0.15f, 4, xLocHunt, zLocHunt) == false)
+         if (createSingleForest(forestConstraints4, "Forest top " + forestSpawner, AreaTilesToFraction(125+(20*settingMapSize)), AreaTilesToFraction(250+(20*settingMapSize)), forestType, forestCoherency, 0.0f, 0.0f, 2, 4, 5.0f, 20.0f, 0.15f, 4, xLocForest, zLocForest) == false)
          {
             // A failed forest is retried without counting. After 100 failures no more attempts are
             // made, and the loop then counts down the remaining slots.
-            huntableIndex--;
-            huntableAttempts++;
+            forestIndex--;
+            failedAttempts++;
          }
 
          }
 
-         huntableIndex++;
+         forestIndex++;
          // The spawner index always advances, so retries get a fresh area name.
-         huntableSpawner++;
+         forestSpawner++;
       }
 
       // Bottom
 
-      huntableAttempts = 0;
-      int huntableIndexLower = 0;
-      int huntableSpawnerLower = 0;
-      while (huntableIndexLower < huntableAreaCount/2)
+      failedAttempts = 0;
+      int forestIndexLower = 0;
+      int forestSpawnerLower = 0;
+      while (forestIndexLower < forestAreaCount/2)
       {
 
-         xLocHunt = RandFloat(0.0f,1.0f);
-         zLocHunt = RandFloat(0.0f,1.0f-xLocHunt);
+         xLocForest = RandFloat(0.0f,1.0f);
+         zLocForest = RandFloat(0.0f,1.0f-xLocForest);
 
-        if (huntableAttempts < 100)
+        if (failedAttempts < 100)
         {
-         if (createSingleForest(forestConstraints4, "Forest bottom " + huntableSpawnerLower, AreaTilesToFraction(125+(20*settingMapSize)), AreaTilesToFraction(250+(20*settingMapSize)), forestType, forestCoherency, 0.0f, 0.0f, 2, 4, 5.0f, 20.0f, 0.15f, 4, xLocHunt, zLocHunt) == false)
+         if (createSingleForest(forestConstraints4, "Forest bottom " + forestSpawnerLower, AreaTilesToFraction(125+(20*settingMapSize)), AreaTilesToFraction(250+(20*settingMapSize)), forestType, forestCoherency, 0.0f, 0.0f, 2, 4, 5.0f, 20.0f, 0.15f, 4, xLocForest, zLocForest) == false)
          {
-            huntableIndexLower--;
-            huntableAttempts++;
+            forestIndexLower--;
+            failedAttempts++;
          }
 
          }
 
-         huntableIndexLower++;
-         huntableSpawnerLower++;
+         forestIndexLower++;
+         forestSpawnerLower++;
       }
 
       
@@ -462,7 +462,7 @@ public partial class RMScript : RandomMap
       float xLocHuntFancierDeer, zLocHuntFancierDeer;
 
       // Upper Right
-      huntableAttempts = 0;
+      failedAttempts = 0;
       int huntableIndexFancierDeer = 0;
       int huntableSpawnerFancierDeer = 0;
       int maxhuntersFancierDeer = GetResourcePerPlayerFromTable(mapResourcesTable, settingMapResources, 2);
@@ -474,14 +474,14 @@ public partial class RMScript : RandomMap
 
          xLocHuntFancierDeer = RandFloat(0.0f,1.0f);
          zLocHuntFancierDeer = RandFloat(1.0f-xLocHuntFancierDeer,1.0f);
-         if (huntableAttempts < 100)
+         if (failedAttempts < 100)
             {
             // A return of 0 means no herd was built, and the slot is retried. Failures are capped
             // at 100 per half, the same as the forests.
             if (createSkirmishHuntables(huntableConstraints, "Huntables top " + huntableSpawnerFancierDeer, 1, suggestedHuntableNum, suggestedHuntableNum + 2, 0, xLocHuntFancierDeer, zLocHuntFancierDeer) == 0)
                {
                   huntableIndexFancierDeer--;
-                  huntableAttempts++;
+                  failedAttempts++;
                }
             }
 
@@ -490,7 +490,7 @@ public partial class RMScript : RandomMap
       }
 
       // Lower Left
-      huntableAttempts = 0;
+      failedAttempts = 0;
       int huntableIndexLowerFancierDeer = 0;
       int huntableSpawnerLowerFancierDeer = 0;
       while (huntableIndexLowerFancierDeer < maxhuntersFancierDeer/2 - cNumberNonSpectatorPlayers)
@@ -499,12 +499,12 @@ public partial class RMScript : RandomMap
          xLocHuntFancierDeer = RandFloat(0.0f,1.0f);
          zLocHuntFancierDeer = RandFloat(0.0f,1.0f-xLocHuntFancierDeer);
 
-         if (huntableAttempts < 100)
+         if (failedAttempts < 100)
          {
             if (createSkirmishHuntables(huntableConstraints, "Huntables bottom " + huntableSpawnerLowerFancierDeer, 1, suggestedHuntableNum, suggestedHuntableNum + 2, 0, xLocHuntFancierDeer, zLocHuntFancierDeer) == 0)
                {
                   huntableIndexLowerFancierDeer--;
-                  huntableAttempts++;
+                  failedAttempts++;
                }
          }
 
