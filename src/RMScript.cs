@@ -613,18 +613,18 @@ public partial class RMScript : RandomMap
    void PlaceResourceInQuadrants(int count, QuadrantPlacement place)
    {
       // Split count across four quadrants, giving the remainder to the first three in order. For
-      // count 7: average 1, apex 3, so quadrants 0, 1 and 2 get 2 each and quadrant 3 gets 1,
-      // total 7. apex / n is 1 only when apex is at least n, so quadrant 0 takes the first
-      // leftover, quadrant 1 the second, quadrant 2 the third.
+      // count 7: average 1, remainder 3, so quadrants 0, 1 and 2 get 2 each and quadrant 3 gets
+      // 1, total 7. remainder / n is 1 only when remainder is at least n, so quadrant 0 takes the
+      // first leftover, quadrant 1 the second, quadrant 2 the third.
       int average = count / 4;
-      int apex = count % 4;
+      int remainder = count % 4;
       
       // Each place call gets a direction of plus or minus one per axis. Callers turn it into a
       // centre at 0.25 or 0.75 of the map, one per corner.
-      place(-1.0f, -1.0f, 0, (average + Math.Min(1, apex / 1)));
-      place(1.0f, 1.0f, 1, (average + Math.Min(1, apex / 2)));
-      place(-1.0f, 1.0f, 2, (average + Math.Min(1, apex / 3)));
-      // Quadrant 3 never receives a remainder item, because apex is at most 3 and all three
+      place(-1.0f, -1.0f, 0, (average + Math.Min(1, remainder / 1)));
+      place(1.0f, 1.0f, 1, (average + Math.Min(1, remainder / 2)));
+      place(-1.0f, 1.0f, 2, (average + Math.Min(1, remainder / 3)));
+      // Quadrant 3 never receives a remainder item, because remainder is at most 3 and all three
       // leftovers are already given out above.
       place(1.0f, -1.0f, 3, average);
    }
@@ -714,14 +714,14 @@ public partial class RMScript : RandomMap
          
          if (clusterArea.Build())
          {
-            ObjectDef mzDef = new ObjectDef(areaName + i + " Stone");
-            mzDef.AddItem(stoneMineSizeLookup(size), 1, 0.0f);
-            mzDef.PlaceInArea(0, clusterArea, clusterObjects);
+            ObjectDef mineDef = new ObjectDef(areaName + i + " Stone");
+            mineDef.AddItem(stoneMineSizeLookup(size), 1, 0.0f);
+            mineDef.PlaceInArea(0, clusterArea, clusterObjects);
             
-            mzDef = new ObjectDef(areaName + i + " Gold");
-            mzDef.AddItem(goldMineSizeLookup(size), 1, 0.0f);
+            mineDef = new ObjectDef(areaName + i + " Gold");
+            mineDef.AddItem(goldMineSizeLookup(size), 1, 0.0f);
             // Each cluster gets one more gold mine than stone mines.
-            mzDef.PlaceInArea(0, clusterArea, clusterObjects + 1);
+            mineDef.PlaceInArea(0, clusterArea, clusterObjects + 1);
          }
       }
    }
