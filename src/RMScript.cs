@@ -349,11 +349,11 @@ public partial class RMScript : RandomMap
       {
          if ((gameMode == mapLoaderGameModeTypes.eRankedPvP) || (gameMode == mapLoaderGameModeTypes.eUnrankedPvP))
          {
-            Constraint avoidVerticalCenterLine = new BoxConstraint("avoid z edges", .001f, PlayerLocZFraction(GetFirstPlayerOnTeam(0)),
+            Constraint avoidZEdges = new BoxConstraint("avoid z edges", .001f, PlayerLocZFraction(GetFirstPlayerOnTeam(0)),
                                                                .99f, PlayerLocZFraction(GetFirstPlayerOnTeam(1)));
          
-            primaryGoldMineConstraints.Add(avoidVerticalCenterLine);
-            primaryStoneMineConstraints.Add(avoidVerticalCenterLine);
+            primaryGoldMineConstraints.Add(avoidZEdges);
+            primaryStoneMineConstraints.Add(avoidZEdges);
          }
       }
 
@@ -465,11 +465,11 @@ public partial class RMScript : RandomMap
       failedAttempts = 0;
       int huntableIndexFancierDeer = 0;
       int huntableSpawnerFancierDeer = 0;
-      int maxhuntersFancierDeer = GetResourcePerPlayerFromTable(mapResourcesTable, settingMapResources, 2);
+      int maxHuntablesFancierDeer = GetResourcePerPlayerFromTable(mapResourcesTable, settingMapResources, 2);
 
       // Per half, the deer count is the table amount minus one per player. A result of zero or
       // less skips placement. Players already got their own herds above.
-      while (huntableIndexFancierDeer < maxhuntersFancierDeer/2 - cNumberNonSpectatorPlayers)
+      while (huntableIndexFancierDeer < maxHuntablesFancierDeer/2 - cNumberNonSpectatorPlayers)
       {
 
          xLocHuntFancierDeer = RandFloat(0.0f,1.0f);
@@ -493,7 +493,7 @@ public partial class RMScript : RandomMap
       failedAttempts = 0;
       int huntableIndexLowerFancierDeer = 0;
       int huntableSpawnerLowerFancierDeer = 0;
-      while (huntableIndexLowerFancierDeer < maxhuntersFancierDeer/2 - cNumberNonSpectatorPlayers)
+      while (huntableIndexLowerFancierDeer < maxHuntablesFancierDeer/2 - cNumberNonSpectatorPlayers)
       {
 
          xLocHuntFancierDeer = RandFloat(0.0f,1.0f);
